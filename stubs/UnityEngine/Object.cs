@@ -75,8 +75,13 @@ namespace UnityEngine
 				Send(c, methodName, value);
 		}
 
+		// The component's method of that name, private too.
+		internal static MethodInfo Method (Component c, string methodName) {
+			return c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		}
+
 		static void Send (Component c, string methodName, object value) {
-			MethodInfo method = c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			MethodInfo method = Method(c, methodName);
 			if (method != null)
 				method.Invoke(c, method.GetParameters().Length == 0 ? null : new[] { value });
 		}
@@ -111,9 +116,10 @@ namespace UnityEngine
 		}
 
 		public T GetComponentInParent<T> () {
-			for (Transform t = transform; t != null; t = t.parent)
-				if (t.GetComponent<T>() != null) return t.GetComponent<T>();
-			return default(T);
+			T found = default(T);
+			for (Transform t = transform; t != null && found == null; t = t.parent)
+				found = t.GetComponent<T>();
+			return found;
 		}
 
 		public T[] GetComponentsInChildren<T> () {
@@ -144,7 +150,7 @@ namespace UnityEngine
 
 		// Runs the routine up to its first yield; the rest runs as its waits end, frame by frame.
 		public void StartCoroutine (string methodName) {
-			Resume((IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null));
+			Resume((IEnumerator)GameObject.Method(this, methodName).Invoke(this, null));
 		}
 
 		static void Resume (IEnumerator routine) {
