@@ -274,11 +274,11 @@ namespace LHToolkit
 			bool hasTool = false;
 			if (requiredTool != string.Empty){
 				if (lockObj){
-                    var container = activator.GetComponent<LHToolkit.Misc.LHInventory>();
+                    var activatorInventory = activator.GetComponent<LHToolkit.Misc.LHInventory>();
 					// The loop does not stop at the first match, so the last slot holding the tool
 					// with a count above zero sets the index.
-					for (int i = 0; i < container.inventory.Length; i++){
-						if (container.inventory[i].tool == requiredTool && container.inventory[i].count > 0){
+					for (int i = 0; i < activatorInventory.inventory.Length; i++){
+						if (activatorInventory.inventory[i].tool == requiredTool && activatorInventory.inventory[i].count > 0){
 							hasTool = true;
 							// OnGUI calls this method every frame while a locked container is in
 							// range, so these index writes repeat each frame.
