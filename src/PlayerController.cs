@@ -60,18 +60,18 @@ public class PlayerController : MonoBehaviour {
 
 			if (hasCloths || PlayerPrefs.GetInt("hasCloths") == 1) {
 
-				SkinnedMeshRenderer[] SkinRendererMaterials = GetComponentsInChildren<SkinnedMeshRenderer>();
+				SkinnedMeshRenderer[] skinRenderers = GetComponentsInChildren<SkinnedMeshRenderer>();
 
-				foreach (SkinnedMeshRenderer S in SkinRendererMaterials)
+				foreach (SkinnedMeshRenderer skinRenderer in skinRenderers)
 				{
-					if (S.gameObject.name == "Tops"){
+					if (skinRenderer.gameObject.name == "Tops"){
 						Debug.Log("Tops found");
-						S.renderer.material = PedesTrainTopMaterial;
+						skinRenderer.renderer.material = PedesTrainTopMaterial;
 					}
-					if (S.gameObject.name == "Bottoms"){
+					if (skinRenderer.gameObject.name == "Bottoms"){
 						Debug.Log("Bottom found");
-						S.renderer.material = PedesTrainBottomMaterial;
-						S.renderer.material.color = Color.black;
+						skinRenderer.renderer.material = PedesTrainBottomMaterial;
+						skinRenderer.renderer.material.color = Color.black;
 					}
 				}
 			}
@@ -300,35 +300,35 @@ public class PlayerController : MonoBehaviour {
 			hasCloths = true;
 			GameObject.Find ("GameManager").GetComponent<ScoreManager> ().gameOverWithSuccess = true;
 			GameObject.Find("AdsController").GetComponent<unityAdsScript>().showAd = true;
-			SkinnedMeshRenderer[] PlayerSkinRendererMaterials = GetComponentsInChildren<SkinnedMeshRenderer>();
-			SkinnedMeshRenderer[] PedestrainSkinRenderMaterials = Pedestrain.GetComponentsInChildren<SkinnedMeshRenderer>();
+			SkinnedMeshRenderer[] playerSkinRenderers = GetComponentsInChildren<SkinnedMeshRenderer>();
+			SkinnedMeshRenderer[] pedestrianSkinRenderers = Pedestrain.GetComponentsInChildren<SkinnedMeshRenderer>();
 
-			foreach (SkinnedMeshRenderer S in PlayerSkinRendererMaterials)
+			foreach (SkinnedMeshRenderer skinRenderer in playerSkinRenderers)
 			{
-				if (S.gameObject.name == "Tops"){
+				if (skinRenderer.gameObject.name == "Tops"){
 					Debug.Log("Tops found");
-					S.renderer.material = PedesTrainTopMaterial;
+					skinRenderer.renderer.material = PedesTrainTopMaterial;
 				}
-				if (S.gameObject.name == "Bottoms"){
+				if (skinRenderer.gameObject.name == "Bottoms"){
 					Debug.Log("Bottom found");
-					S.renderer.material = PedesTrainBottomMaterial;
+					skinRenderer.renderer.material = PedesTrainBottomMaterial;
 					// Setting the color after assigning the material affects this renderer's own
 					// material instance.
-					S.renderer.material.color = Color.black;
+					skinRenderer.renderer.material.color = Color.black;
 				}
 			}
 			
 			
 			
-			foreach (SkinnedMeshRenderer M in PedestrainSkinRenderMaterials)
+			foreach (SkinnedMeshRenderer skinRenderer in pedestrianSkinRenderers)
 			{
-				if (M.gameObject.name == "Tops"){
+				if (skinRenderer.gameObject.name == "Tops"){
 					Debug.Log("Tops found");
-					M.renderer.material = PlayersTopMaterial;
+					skinRenderer.renderer.material = PlayersTopMaterial;
 				}
-				if (M.gameObject.name == "Bottoms"){
+				if (skinRenderer.gameObject.name == "Bottoms"){
 					Debug.Log("Bottom found");
-					M.renderer.material = PlayersBottomMaterial;
+					skinRenderer.renderer.material = PlayersBottomMaterial;
 				}
 			}
 		}
